@@ -4,8 +4,12 @@ using Xamarin.Forms.Xaml;
 namespace TechnicalFriend {
 	[XamlCompilation(XamlCompilationOptions.Compile)]
 	public partial class App : Application {
+		public static string Category { get; set; }
+		public static string Title { get; set; }
+
 		public App() {
 			InitializeComponent();
+			MainPage = new NavigationPage(new Views.RadialMenuPage());
 		}
 
 		private void InitializeComponent() {

@@ -72,8 +72,8 @@ namespace TechnicalFriend.ViewModels
                                     if (t.IsFaulted) {
                                         await Application.Current.MainPage.DisplayAlert("Response Error", t.Exception.Message, "OK" );
                                     } else {
+                                        t.Result.Question.Question = $"{QuestionIndex}) {t.Result.Question.Question}";
                                         Question = t.Result.Question;
-                                        Question.Question = $"{QuestionIndex}) {Question.Question}";
                                         IsNext = t.Result.IsNext;
 
                                      await EnableDesableButton();
@@ -133,8 +133,8 @@ namespace TechnicalFriend.ViewModels
                                         {
                                             QuestionIndex -= 1;
 
+                                            t.Result.Question.Question = $"{QuestionIndex}) {t.Result.Question.Question}";
                                             Question = t.Result.Question;
-                                            Question.Question = $"{QuestionIndex}) {Question.Question}";
 
                                             IsNext = t.Result.IsNext;
 
@@ -174,8 +174,8 @@ namespace TechnicalFriend.ViewModels
                                         {
                                             QuestionIndex += 1;
 
+                                            t.Result.Question.Question = $"{QuestionIndex}) {t.Result.Question.Question}";
                                             Question = t.Result.Question;
-                                            Question.Question = $"{QuestionIndex}) {Question.Question}";
 
                                             IsNext = t.Result.IsNext;
 

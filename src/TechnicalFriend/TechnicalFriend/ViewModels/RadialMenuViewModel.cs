@@ -1,9 +1,7 @@
 using System.Collections.ObjectModel;
 using Xamarin.Forms.RadialMenu.Models;
-using Xamarin.Forms.RadialMenu.Enums;
 using Xamarin.Forms;
 using System.Runtime.CompilerServices;
-using Xamarin.Forms.RadialMenu.Items;
 
 namespace TechnicalFriend.ViewModels
 {
