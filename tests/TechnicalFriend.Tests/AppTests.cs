@@ -61,8 +61,13 @@ namespace TechnicalFriend.Tests
 			await Host.Shows(view, first.Concat(new[] { "[Previous] (disabled)", "[Home]", "[Next]" }).ToArray());
 			await Host.Click(view, "Next");
 			await Host.Shows(view, second.Concat(new[] { "[Previous]", "[Home]", "[Next]" }).ToArray());
+			var third = new[] { "3) Is Java pass by value or by reference?", "By value; object references are passed by value." };
+			await Host.Offline(() => Host.Click(view, "Next"));
 			await Host.Click(view, "Next");
-			await Host.Shows(view, "3) Is Java pass by value or by reference?", "By value; object references are passed by value.", "[Previous]", "[Home]", "[Next] (disabled)");
+			await Host.Shows(view, third.Concat(new[] { "[Previous]", "[Home]", "[Next] (disabled)" }).ToArray());
+			await Host.Offline(() => Host.Click(view, "Previous"));
+			await Host.Click(view, "Previous");
+			await Host.Shows(view, second.Concat(new[] { "[Previous]", "[Home]", "[Next]" }).ToArray());
 
 			var home = app.MainPage;
 			await Host.Click(view, "Home");
@@ -73,22 +78,35 @@ namespace TechnicalFriend.Tests
 		[Fact]
 		public async Task AFailedRequestShowsResponseError()
 		{
-			var shown = new TaskCompletionSource<AlertArguments>();
-			EventHandler<AlertArguments> alerted = (page, alert) => shown.TrySetResult(alert);
-			Page.AlertRequested += alerted;
-			try
-			{
-				await Host.Start();
-				await Device.InvokeOnMainThreadAsync(() => new MainView("COBOL", "COBOL"));
+			await Host.Start();
+			var alert = await Host.Alert(() => Device.InvokeOnMainThreadAsync(() => new MainView("COBOL", "COBOL")));
 
-				var alert = await shown.Task.WaitAsync(TimeSpan.FromSeconds(10));
-				Assert.Equal("Response Error", alert.Title);
-				Assert.Contains("404", alert.Message);
-			}
-			finally
-			{
-				Page.AlertRequested -= alerted;
-			}
+			Assert.Equal("Response Error", alert.Title);
+			Assert.Contains("404", alert.Message);
+		}
+
+		// ItemsViewModel, which no page binds, browses and goes home as MainPageViewModel does.
+		[Fact]
+		public async Task ItemsViewModelKeepsItsPlaceWhenARequestFailsAndGoesHome()
+		{
+			var app = await Host.Start();
+			var items = await Device.InvokeOnMainThreadAsync(() => new ItemsViewModel());
+			Func<Command, Task> run = command => Device.InvokeOnMainThreadAsync(() => command.Execute(null));
+			await Device.InvokeOnMainThreadAsync(() => items.LoadItemsCommand.Execute("JAVA"));
+			await Host.Until(() => items.IsNext ? items : null);
+
+			await Host.Offline(() => run(items.NextQuestionCommand));
+			await run(items.NextQuestionCommand);
+			await Host.Until(() => items.IsPrevious ? items : null);
+			Assert.Equal("2) What is the difference between == and equals()?", items.Question.Question);
+			await Host.Offline(() => run(items.PreviousQuestionCommand));
+			await run(items.PreviousQuestionCommand);
+			await Host.Until(() => items.IsPrevious ? null : items);
+			Assert.Equal("1) What is the JVM?", items.Question.Question);
+
+			await run(items.GoToHomeCommand);
+			Assert.Equal(Categories, await Host.Ring(app));
+			Assert.Equal("JAVA", (await Host.Open(app, "N", "Se")).Title);
 		}
 
 		[Fact]

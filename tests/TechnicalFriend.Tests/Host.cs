@@ -20,10 +20,7 @@ namespace TechnicalFriend.Tests
 	{
 		static Host()
 		{
-			var listener = new TcpListener(IPAddress.Loopback, 0);
-			listener.Start();
-			var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-			listener.Stop();
+			var port = FreePort();
 			var url = $"http://127.0.0.1:{port}";
 			new Thread(() => Assembly.Load("TechiFriendApi").EntryPoint.Invoke(null, new object[] { new[] { "--urls", url } })) { IsBackground = true }.Start();
 			HttpClient.DefaultProxy = new WebProxy(url);
@@ -39,6 +36,15 @@ namespace TechnicalFriend.Tests
 					Thread.Sleep(100);
 				}
 			}
+		}
+
+		static int FreePort()
+		{
+			var listener = new TcpListener(IPAddress.Loopback, 0);
+			listener.Start();
+			var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+			listener.Stop();
+			return port;
 		}
 
 		public static Task<App> Start() => Device.InvokeOnMainThreadAsync(() => new App());
@@ -79,6 +85,42 @@ namespace TechnicalFriend.Tests
 
 		public static Task Click(MainView view, string text) =>
 			Device.InvokeOnMainThreadAsync(() => view.Detail.Descendants().OfType<Button>().Single(button => button.Text == text).SendClicked());
+
+		// Runs the action and returns the alert that the app shows after it, closed with its button.
+		public static async Task<AlertArguments> Alert(Func<Task> action)
+		{
+			var shown = new TaskCompletionSource<AlertArguments>();
+			EventHandler<AlertArguments> alerted = (page, alert) => shown.TrySetResult(alert);
+			Page.AlertRequested += alerted;
+			try
+			{
+				await action();
+				var alert = await shown.Task.WaitAsync(TimeSpan.FromSeconds(10));
+				alert.Result.SetResult(true);
+				return alert;
+			}
+			finally
+			{
+				Page.AlertRequested -= alerted;
+			}
+		}
+
+		// Runs the action with the network down, the proxy pointed at a port that nothing listens on,
+		// and returns the alert that the app shows.
+		public static async Task<AlertArguments> Offline(Func<Task> action)
+		{
+			var proxy = (WebProxy)HttpClient.DefaultProxy;
+			var online = proxy.Address;
+			proxy.Address = new Uri($"http://127.0.0.1:{FreePort()}");
+			try
+			{
+				return await Alert(action);
+			}
+			finally
+			{
+				proxy.Address = online;
+			}
+		}
 
 		// Looks on the UI thread until the probe finds something, for ten seconds at most.
 		public static async Task<T> Until<T>(Func<T> probe, bool required = true) where T : class

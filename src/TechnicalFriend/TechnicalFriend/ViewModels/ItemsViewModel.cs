@@ -99,7 +99,7 @@ namespace TechnicalFriend.ViewModels
 
         void ExecuteGoToHomeCommand()
         {
-            Application.Current.MainPage = new RadialMenuPage();
+            Application.Current.MainPage = new NavigationPage(new RadialMenuPage());
         }
 
         async Task ExecutePreviousQuestionCommand()
@@ -118,6 +118,7 @@ namespace TechnicalFriend.ViewModels
                                     {
                                         if (t.IsFaulted)
                                         {
+                                            ++currentIndex;
                                             await Application.Current.MainPage.DisplayAlert("Response Error", t.Exception.Message, "OK");
                                         }
                                         else
@@ -159,6 +160,7 @@ namespace TechnicalFriend.ViewModels
                                     {
                                         if (t.IsFaulted)
                                         {
+                                            --currentIndex;
                                             await Application.Current.MainPage.DisplayAlert("Response Error", t.Exception.Message, "OK");
                                         }
                                         else

@@ -127,6 +127,7 @@ namespace TechnicalFriend.ViewModels
                                     {
                                         if (t.IsFaulted)
                                         {
+                                            ++currentIndex;
                                             await Application.Current.MainPage.DisplayAlert("Response Error", t.Exception.Message, "OK");
                                         }
                                         else
@@ -168,6 +169,7 @@ namespace TechnicalFriend.ViewModels
                                     {
                                         if (t.IsFaulted)
                                         {
+                                            --currentIndex;
                                             await Application.Current.MainPage.DisplayAlert("Response Error", t.Exception.Message, "OK");
                                         }
                                         else
