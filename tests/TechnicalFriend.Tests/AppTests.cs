@@ -8,7 +8,7 @@ using Xunit;
 
 namespace TechnicalFriend.Tests
 {
-	// The app's jobs, each through App as the platform starts it. One class, so that they run one at a time.
+	// What the app does, each through App as the platform starts it. One class, so that they run one at a time.
 	public class AppTests
 	{
 		static readonly string[] Categories = { "N:programing.png", "E:scripting.png", "S:database.png", "W:mobile.png" };
